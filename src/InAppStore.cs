@@ -20,6 +20,9 @@ public class StoreProduct
 
 	//Points associated with the unique product key
 	public int points;
+
+	//Market price of the product
+	public double price;
 	
 	/** 
 	 * Constructor - initialised with product keys and up sell point values
