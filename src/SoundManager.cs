@@ -13,10 +13,10 @@ public class SoundManager : MonoBehaviour {
 		instance = this;
 	}
 
-	// With checkSoundSetting, the sound plays only while "SoundValue" is 1, as the game's other
-	// click sounds do.
+	// With checkSoundSetting, the sound plays only while "SoundValue" is 1 (absent counts as 1, as
+	// the main menu saves it), as the game's other click sounds do.
 	public void PlaySound(string soundName, bool checkSoundSetting) {
-		if (checkSoundSetting && PlayerPrefs.GetInt ("SoundValue") != 1)
+		if (checkSoundSetting && PlayerPrefs.GetInt ("SoundValue", 1) != 1)
 			return;
 		foreach (AudioSource sound in sounds) {
 			if (sound.gameObject.name == soundName)
