@@ -59,6 +59,7 @@ public class GamePlayController : MonoBehaviour {
                 btnClickobj.SetActive(true);
                 btnClick.Play();
             }
+            Time.timeScale = 1.0f;
             Application.LoadLevel ("MainMenu");
 
 		}

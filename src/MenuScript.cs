@@ -668,7 +668,7 @@ public class MenuScript : MonoBehaviour {
 			if(soundVolumeSlider)
 				soundVolumeSlider.value = PlayerPrefs.GetFloat("Sound");
 		}
-		else
+		else if(soundVolumeSlider)
 			soundVolumeSlider.value = 1;
 
 		if(PlayerPrefs.HasKey("PlayerName") && playerNameField)
