@@ -115,7 +115,7 @@ public class InAppStore : MonoBehaviour
 		for (int i = 0; i < table.Count; i++) {
 
 			//Cast item from product table to StoreProduct type
-			StoreProduct p = (StoreProduct)table [(int)i];
+			StoreProduct p = (StoreProduct)table [i];
 
 			//Check if the cast item unique id and unique id returned by Soomla Store are equal
 			if (pid == p.pid) {
@@ -161,7 +161,7 @@ public class InAppStore : MonoBehaviour
 	public void OnFailurePurchaseEventListener(System.String pid){ 
 			Debug.Log ("Outside *******   Failure: "); 
 		for (int i = 0; i < table.Count; i++ ) {
-			StoreProduct p = (StoreProduct)table [(int)i];
+			StoreProduct p = (StoreProduct)table [i];
 			if (pid == p.pid) {
 				Debug.Log ("*******   Failure on " + pid + " : " + p.points); 
 				
