@@ -27,10 +27,10 @@ public class StoreProduct
 	/** 
 	 * Constructor - initialised with product keys and up sell point values
 	 */ 
-	public StoreProduct(string pid_ , MarketItem.Consumable productType_, int p){
+	public StoreProduct(string pid_ , MarketItem.Consumable productType_, int points_){
 		pid = pid_;
 		productType = productType_;
-		points = p;
+		points = points_;
 	}
 }
 
