@@ -159,7 +159,7 @@ public class MenuScript : MonoBehaviour {
 
 		// N0 adds group separators and no decimals, e.g. 12500 shows as "12,500" in a culture that
 		// groups with commas.
-		currency.text = "" + PlayerData.currency.ToString ("N0");
+		currency.text = PlayerData.currency.ToString ("N0");
 
 		// key strokes
 
@@ -260,7 +260,7 @@ public class MenuScript : MonoBehaviour {
 				selectButton.gameObject.SetActive(false);
 				buyButton.gameObject.SetActive(true);
 				carLockedImage.enabled = true;
-				carPrice.text = "" + menuCars[playerVehicleIndex].price.ToString("N0");
+				carPrice.text = menuCars[playerVehicleIndex].price.ToString("N0");
 			}
 			break;
 			
@@ -293,7 +293,7 @@ public class MenuScript : MonoBehaviour {
 				raceButton.interactable = false;
 				raceButton.gameObject.SetActive (false);
 				trackPurchaseBTN.gameObject.SetActive (true);
-				trackPrice.text = "" +raceTracks[trackIndex].price.ToString("N0");
+				trackPrice.text = raceTracks[trackIndex].price.ToString("N0");
 			}
 			break;
 
